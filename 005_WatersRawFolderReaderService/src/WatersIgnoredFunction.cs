@@ -1,0 +1,21 @@
+using WatersRawFolderReaderCommon;
+
+namespace WatersRawFolderReaderService
+{
+    /// <summary>
+    /// Stands in for functions that are not served. Its scans always come back null, and its
+    /// polarity is None.
+    /// </summary>
+    internal class WatersIgnoredFunction : WatersFunction
+    {
+        internal WatersIgnoredFunction(IDataAccessFunction functionInfo, ILockMassCorrection lockMassCorrection, IDeadTimeInstrumentScanInformation instrumentInformation)
+            : base(functionInfo, lockMassCorrection, instrumentInformation, WcfRawDataReaderService.IonizationPolarity.None)
+        {
+        }
+
+        protected override WcfRawDataReaderService.IndexedScan GenerateCurrentScan(int scanNumber)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+
+namespace WcfRawDataReaderService
+{
+    /// <summary>
+    /// On the wire it matches the client's IonizationPolarityProxy; None is another name of the
+    /// unknown polarity.
+    /// </summary>
+    [DataContract(Name = "IonizationPolarity", Namespace = "http://Nonlinear.WcfRawDataReaderService")]
+    public enum IonizationPolarity
+    {
+        [EnumMember(Value = "Unknown")]
+        UnknownIonizationPolarity,
+        [EnumMember(Value = "Positive")]
+        PositiveIonizationPolarity,
+        [EnumMember(Value = "Negative")]
+        NegativeIonizationPolarity,
+        None = UnknownIonizationPolarity
+    }
+}

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using WcfRawDataReaderClient;
 using WatersRawFolderReaderClient.Properties;
-using Coverage = WatersRawFolderReaderClient.AvailableProcessingOptions.Coverage;
 
 namespace WatersRawFolderReaderClient
 {

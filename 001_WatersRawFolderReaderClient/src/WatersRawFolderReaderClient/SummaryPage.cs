@@ -82,9 +82,8 @@ namespace WatersRawFolderReaderClient
         private void AppendLockMassSummary(StringBuilder summaryBuilder)
         {
             summaryBuilder.Append("Lock mass calibration: ");
-            // Only an AllPresent value is reported as n/a. Any other value reports the user's
-            // choice.
-            if (_parameters.AvailableProcessingOptions.DoFoldersHaveLockMassData == AreFoldersMissingData.AllPresent)
+            // Only None is reported as n/a. Any other value reports the user's choice.
+            if (_parameters.AvailableProcessingOptions.DoFoldersHaveLockMassData == Coverage.None)
             {
                 summaryBuilder.AppendLine("n/a");
                 return;
@@ -107,7 +106,7 @@ namespace WatersRawFolderReaderClient
         {
             summaryBuilder.Append("Dead-time correction: ");
             if (_parameters.AvailableProcessingOptions.CanFoldersBeDeadTimeCorrected ==
-                AreFoldersMissingData.AllPresent)
+                Coverage.None)
             {
                 summaryBuilder.AppendLine("n/a");
                 return;
@@ -116,20 +115,20 @@ namespace WatersRawFolderReaderClient
             {
                 summaryBuilder.AppendLine("Yes");
                 // Each dead-time value is listed only when its AreFoldersMissing* value is not
-                // AllPresent.
-                if (_parameters.AvailableProcessingOptions.AreFoldersMissingLteff != AreFoldersMissingData.AllPresent)
+                // None.
+                if (_parameters.AvailableProcessingOptions.AreFoldersMissingLteff != Coverage.None)
                 {
                     summaryBuilder.AppendLine(
                     string.Format(CultureInfo.CurrentCulture, "    Lteff: {0:F4}",
                     _parameters.Lteff));
                 }
-                if (_parameters.AvailableProcessingOptions.AreFoldersMissingVeff != AreFoldersMissingData.AllPresent)
+                if (_parameters.AvailableProcessingOptions.AreFoldersMissingVeff != Coverage.None)
                 {
                     summaryBuilder.AppendLine(
                     string.Format(CultureInfo.CurrentCulture, "    Veff: {0:F4}",
                     _parameters.Veff));
                 }
-                if (_parameters.AvailableProcessingOptions.AreFoldersMissingResolution != AreFoldersMissingData.AllPresent)
+                if (_parameters.AvailableProcessingOptions.AreFoldersMissingResolution != Coverage.None)
                 {
                     summaryBuilder.AppendLine(
                     string.Format(CultureInfo.CurrentCulture, "    Resolution: {0:F4}",

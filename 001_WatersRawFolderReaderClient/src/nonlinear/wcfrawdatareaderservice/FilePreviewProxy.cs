@@ -26,4 +26,15 @@ namespace nonlinear.wcfrawdatareaderservice
         [EnumMember]
         Negative
     }
+
+    [DataContract(Name = "RemoteSideFilePreview", Namespace = "http://Nonlinear.WcfRawDataReaderService")]
+    [System.CodeDom.Compiler.GeneratedCode("System.Runtime.Serialization", "3.0.0.0")]
+    class FilePreviewProxy
+    {
+        [DataMember]
+        public string[] ParameterNames { get; set; }
+
+        [DataMember]
+        public object[] ParameterValues { get; set; }
+    }
 }

@@ -9,7 +9,8 @@ using Xunit;
 namespace WatersRawFolderReader.Tests
 {
     /// <summary>
-    /// The sample raw folder from stubs/, and small raw folders in the stand-in's text layout.
+    /// The sample raw folder from stubs/, and small raw folders in the stand-in's text layout, written
+    /// below the test output.
     /// </summary>
     internal static class TestFolders
     {
@@ -31,7 +32,7 @@ namespace WatersRawFolderReader.Tests
         /// </summary>
         public static string Write(string externInf, params string[] functions)
         {
-            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".raw");
+            var folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RawFolders", Guid.NewGuid().ToString("N") + ".raw");
             Directory.CreateDirectory(folder);
             for (int i = 0; i < functions.Length; i++)
             {

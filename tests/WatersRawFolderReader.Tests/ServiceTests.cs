@@ -140,6 +140,13 @@ namespace WatersRawFolderReader.Tests
             var empty = XElement.Parse(OpenReader(TestFolders.Write(null, "TOF MS\n"), false, false).GetConversionDetails());
             Assert.Equal("The data floder does not contain any MS1 data!", empty.Element("error").Value);
 
+            // The 4.0 reader gives its own reason in place of the general message.
+            var reader40 = new WatersRemoteReaderService(f => new DacServer40Run(f));
+            reader40.Open(TestFolders.Write(null, "TOF MS\n"), Parameters(false, false));
+            var error40 = XElement.Parse(reader40.GetConversionDetails()).Element("error").Value;
+            Assert.StartsWith("You need to install ", error40);
+            Assert.EndsWith(" version 4.1 to read this data.", error40);
+
             var repeated = OpenReader(TestFolders.Write(null, "TOF MS\n0.1 0 0 0 100:5\n0.1 0 0 0 100:6\n0.2 0 0 0 100:7\n"), false, false);
             Assert.Equal(2, ReadAll(repeated).Count);
             var warning = XElement.Parse(repeated.GetConversionDetails()).Element("warning").Value;

@@ -63,6 +63,7 @@ namespace WatersRawFolderReader.Tests
             Assert.Empty(ChooseFiles(wizard => Click(wizard, "_cancelButton")));
 
             var nextWithoutFolders = true;
+            var canRetry = false;
             string lockMassSubtitle = null;
             string summary = null;
             var files = ChooseFiles(wizard =>
@@ -70,6 +71,27 @@ namespace WatersRawFolderReader.Tests
                 Find<TextBox>(wizard, "_folderPathTextBox").Text = string.Empty;
                 nextWithoutFolders = Find<Button>(wizard, "_nextButton").Enabled;
                 Find<TextBox>(wizard, "_folderPathTextBox").Text = Path.GetDirectoryName(TestFolders.Sample);
+
+                // A reader that fails to start keeps the page, and Next examines the same folders again.
+                var serviceExecutable = WatersRawControl.ServiceExecutable;
+                WatersRawControl.ServiceExecutable = "missing.exe";
+                var dismiss = new Timer { Interval = 100 };
+                dismiss.Tick += (sender, e) =>
+                {
+                    dismiss.Stop();
+                    Application.OpenForms.OfType<Form>().Single(f => !(f is ImportWizard)).Close();
+                };
+                dismiss.Start();
+                try
+                {
+                    Click(wizard, "_nextButton");
+                }
+                finally
+                {
+                    WatersRawControl.ServiceExecutable = serviceExecutable;
+                    dismiss.Dispose();
+                }
+                canRetry = Find<SelectSampleFoldersPage>(wizard, "SelectSampleFoldersPage").CanContinue;
                 Click(wizard, "_nextButton");
                 lockMassSubtitle = Find<Label>(wizard, "_subtitleLabel").Text;
                 Find<CheckBox>(wizard, "_useLockMassCheckBox").Checked = true;
@@ -82,6 +104,7 @@ namespace WatersRawFolderReader.Tests
             });
 
             Assert.False(nextWithoutFolders);
+            Assert.True(canRetry);
             Assert.Equal("All of the selected samples contain lock mass data.", lockMassSubtitle);
             Assert.Contains("Lock mass m/z: 785.8426", summary);
             Assert.Contains("Dead-time correction: Yes", summary);
@@ -179,6 +202,11 @@ namespace WatersRawFolderReader.Tests
 
                 Assert.False(page.CanContinue);
                 Assert.False(Find<Panel>(page, "_effectiveVoltagePanel").Visible);
+                var tubeLength = Find<NumericUpDown>(page, "_effectiveTubeLengthValue");
+                tubeLength.Value = 1500;
+                Assert.True(page.CanContinue);
+                tubeLength.Value = 0;
+                Assert.False(page.CanContinue);
                 var apply = Find<CheckBox>(page, "_applyCorrectionCheckBox");
                 apply.Checked = false;
                 Assert.True(page.CanContinue);

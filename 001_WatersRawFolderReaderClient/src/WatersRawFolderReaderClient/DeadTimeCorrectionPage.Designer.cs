@@ -109,6 +109,7 @@ namespace WatersRawFolderReaderClient
             this._resolutionValue.Name = "_resolutionValue";
             this._resolutionValue.Size = new System.Drawing.Size(85, 20);
             this._resolutionValue.TabIndex = 3;
+            this._resolutionValue.ValueChanged += new System.EventHandler(this._applyCorrectionCheckBox_CheckedChanged);
             // 
             // _resolutionLabel
             // 
@@ -141,6 +142,7 @@ namespace WatersRawFolderReaderClient
             this._effectiveVoltageValue.Name = "_effectiveVoltageValue";
             this._effectiveVoltageValue.Size = new System.Drawing.Size(85, 20);
             this._effectiveVoltageValue.TabIndex = 3;
+            this._effectiveVoltageValue.ValueChanged += new System.EventHandler(this._applyCorrectionCheckBox_CheckedChanged);
             // 
             // _effectiveVoltageLabel
             // 
@@ -173,6 +175,7 @@ namespace WatersRawFolderReaderClient
             this._effectiveTubeLengthValue.Name = "_effectiveTubeLengthValue";
             this._effectiveTubeLengthValue.Size = new System.Drawing.Size(85, 20);
             this._effectiveTubeLengthValue.TabIndex = 1;
+            this._effectiveTubeLengthValue.ValueChanged += new System.EventHandler(this._applyCorrectionCheckBox_CheckedChanged);
             // 
             // _effectiveTubeLengthLabel
             // 

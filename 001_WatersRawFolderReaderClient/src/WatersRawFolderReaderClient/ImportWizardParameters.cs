@@ -89,8 +89,17 @@ namespace WatersRawFolderReaderClient
                 }
 
                 // Must run after the map is filled, because OnExaminedFolder only updates folders
-                // already present as keys.
-                ExamineFolders();
+                // already present as keys. A failed examination leaves no folders, so the same
+                // folders are examined again on the next try.
+                try
+                {
+                    ExamineFolders();
+                }
+                catch
+                {
+                    _folderParameters.Clear();
+                    throw;
+                }
             }
         }
 

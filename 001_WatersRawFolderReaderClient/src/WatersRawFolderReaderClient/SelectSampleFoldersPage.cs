@@ -118,9 +118,15 @@ namespace WatersRawFolderReaderClient
                 // therefore counts only the ExaminedFolder events raised during that assignment.
                 _parameters.ExaminedFolder += ExaminedRawFolder;
                 _examiningRawFolders = true;
-                _parameters.SelectedFolders = _folderSelector.SelectedSamples;
-                _examiningRawFolders = false;
-                _parameters.ExaminedFolder -= ExaminedRawFolder;
+                try
+                {
+                    _parameters.SelectedFolders = _folderSelector.SelectedSamples;
+                }
+                finally
+                {
+                    _examiningRawFolders = false;
+                    _parameters.ExaminedFolder -= ExaminedRawFolder;
+                }
             }
 
         }

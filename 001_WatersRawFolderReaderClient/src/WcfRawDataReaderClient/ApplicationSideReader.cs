@@ -112,8 +112,9 @@ namespace WcfRawDataReaderClient
                 }
                 catch (CommunicationException)
                 {
-                    // nothing to do in this case. Nothing we can do about it.
-                    // the server may have already shut down, for instance.
+                    // the server may have already shut down, for instance. Abort releases the
+                    // channel that Close could not.
+                    reader.Abort();
                 }
             }
         }

@@ -65,9 +65,9 @@ namespace WatersRawFolderReaderService
 
         private float TotalCountsOverRange(float minMz, float maxMz)
         {
-            // Steps back only while the cursor is inside the scan, then walks forward to the
-            // window, so calls out of order still give a correct sum.
-            while (this.index > 0 && this.index < scan.Masses.Count && scan.Masses[this.index] > minMz)
+            // Steps back from wherever the cursor is, the end of the scan included, then walks
+            // forward to the window, so calls out of order still give a correct sum.
+            while (this.index > 0 && (this.index >= scan.Masses.Count || scan.Masses[this.index] > minMz))
             {
                 --this.index;
             }

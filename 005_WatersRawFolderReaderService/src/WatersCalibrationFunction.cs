@@ -97,12 +97,7 @@ namespace WatersRawFolderReaderService
 
         private static IEnumerable<LcmsSample> CentroidedPeakPoints(IndexedScan trace, IDeadTimeCorrectionProcessor deadTime)
         {
-            // Yields the raw centroids first, then the dead-time processed ones, so each peak
-            // appears twice in the sequence.
-            for (int i = 0; i < trace.Count; i++)
-            {
-                yield return new LcmsSample(trace.Masses[i], trace.Intensities[i]);
-            }
+            // Yields each centroid once, dead-time processed.
             var masses = trace.Masses.Masses.Select(m => (double) m).ToArray();
             var intensities = trace.Intensities.Intensities.Select(i => (double)i).ToArray();
             // The arguments 1 and 100 fill the scan number and precursor slots of ProcessMsms.

@@ -123,6 +123,10 @@ namespace WatersRawFolderReader.Tests
             Assert.Equal(new[] { 20.0, 0 }, msms.Intensities);
             Assert.Equal((double)500.0001f, msms.Masses[0]);
 
+            // A window past the last mass, then one earlier in a profile scan.
+            var profile = new DoDeadTimeCorrection(new DoublingCorrection(), new EstimateCountsFromScan(Scan(ScanDataType.Profile, new[] { 500f, 600f, 700f }, new[] { 10f, 20f, 30f })), 1000);
+            Assert.Equal(new[] { 6.0, 2.0 }, profile.ProcessMsms(new[] { 700.0, 500.0 }, new[] { 3.0, 1.0 }, TimeSpan.Zero, 7, 250).Intensities);
+
             Assert.Throws<InvalidOperationException>(() => correction.ProcessMS(new[] { 1f }, new[] { 1f }, new[] { 1f }, new float[0], TimeSpan.Zero));
         }
 

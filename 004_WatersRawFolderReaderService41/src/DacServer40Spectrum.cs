@@ -43,15 +43,15 @@ namespace WatersRawFolderReaderService41
 		{
 			// Extended stats are not cached; each precursor or transport RF read queries the
 			// library again.
-			var itemsToQuery = new DACExScanStats();
-			itemsToQuery.GetExScanStats(rawFolder.FullName, functionNumber, 0, spectrumNumber);
-			return itemsToQuery.SetMass;
+			var exScanStats = new DACExScanStats();
+			exScanStats.GetExScanStats(rawFolder.FullName, functionNumber, 0, spectrumNumber);
+			return exScanStats.SetMass;
 		} }
 		public short TransportRf { get
 		{
-			var itemsToQuery = new DACExScanStats();
-			itemsToQuery.GetExScanStats(rawFolder.FullName, functionNumber, 0, spectrumNumber);
-			return itemsToQuery.TransportRF;
+			var exScanStats = new DACExScanStats();
+			exScanStats.GetExScanStats(rawFolder.FullName, functionNumber, 0, spectrumNumber);
+			return exScanStats.TransportRF;
 		}
 		}
 	}

@@ -46,12 +46,12 @@ namespace WatersRawFolderReaderService41
         {
             get
             {
-                var functionInfo = new DACSERVERLib.DACExperimentInfo();
+                var experimentInfo = new DACSERVERLib.DACExperimentInfo();
                 // ExperimentText is only filled after GetExperimentInfo has run against the
                 // folder.
-                functionInfo.GetExperimentInfo(rawFolder.FullName);
+                experimentInfo.GetExperimentInfo(rawFolder.FullName);
 
-                return functionInfo.ExperimentText;
+                return experimentInfo.ExperimentText;
             }
         }
 

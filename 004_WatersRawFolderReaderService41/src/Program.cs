@@ -49,14 +49,14 @@ namespace WatersRawFolderReaderService41
             var currentAssembly = Assembly.GetExecutingAssembly();
             var folder = Path.GetDirectoryName(currentAssembly.Location);
             var providerFilepath = new FileInfo(Path.Combine(folder, "WatersRawFolderReaderService40.exe"));
-            var args2 = new StringBuilder();
+            var arguments = new StringBuilder();
 	        foreach (var arg in args)
 	        {
-	            args2.Append(QuoteArgument(arg));
-	            args2.Append(" ");
+	            arguments.Append(QuoteArgument(arg));
+	            arguments.Append(" ");
 	        }
             // The child process is started and not waited on.
-            Process.Start(providerFilepath.FullName, args2.ToString());
+            Process.Start(providerFilepath.FullName, arguments.ToString());
         }
 
         private static string QuoteArgument(string arg)

@@ -48,14 +48,14 @@ namespace WatersRawFolderReaderService
         /// </summary>
         private IDeadTimeCorrection CreateDeadTimeCorrection(IDataAccessSpectrum scanStats)
         {
-            ThrowIfParamterNotSet(Folder.Lteff, "Lteff");
-            ThrowIfParamterNotSet(Folder.Veff, "Veff");
-            ThrowIfParamterNotSet(Folder.Resolution, "Resolution");
-            ThrowIfParamterNotSet(ScanTime, "Scan time");
+            ThrowIfParameterNotSet(Folder.Lteff, "Lteff");
+            ThrowIfParameterNotSet(Folder.Veff, "Veff");
+            ThrowIfParameterNotSet(Folder.Resolution, "Resolution");
+            ThrowIfParameterNotSet(ScanTime, "Scan time");
             return new DeadTimeCorrection(ScanTime.Value, scanStats.TransportRf, Folder.Lteff.Value, Folder.Veff.Value, Folder.Resolution.Value);
         }
 
-        private static void ThrowIfParamterNotSet<T>(DeadTimeCorrectionParameter<T> parameter, string parameterName)
+        private static void ThrowIfParameterNotSet<T>(DeadTimeCorrectionParameter<T> parameter, string parameterName)
         {
             if (!parameter.IsSet)
             {

@@ -13,12 +13,12 @@ namespace WatersRawFolderReaderService
         private readonly double[] filteredIntensities;
         private readonly IndexedScan backgroundSubtracted;
 
-        public abstract double TurningPointIntensityIntensity(int index);
+        public abstract double TurningPointIntensity(int index);
         public abstract bool Mask(int index);
 
         protected FilteredTrace(IndexedScan unfilteredTrace, SignalNoiseFilter signalNoiseFilter)
         {
-            this.backgroundSubtracted = Backgroundsubtract(unfilteredTrace);
+            this.backgroundSubtracted = BackgroundSubtract(unfilteredTrace);
             this.filteredIntensities = signalNoiseFilter.FilterDataSet(backgroundSubtracted.Intensities);
         }
 
@@ -26,7 +26,7 @@ namespace WatersRawFolderReaderService
         /// The background is the smallest non-negative intensity; the result is clamped at zero.
         /// With no non-negative values the background is MaxValue, so every intensity becomes 0.
         /// </summary>
-        private static IndexedScan Backgroundsubtract(IndexedScan unfilteredTrace)
+        private static IndexedScan BackgroundSubtract(IndexedScan unfilteredTrace)
         {
             double backgroundLevel = double.MaxValue;
             foreach (var intensity in unfilteredTrace.Intensities)

@@ -13,7 +13,7 @@ namespace WatersRawFolderReaderService
         {
         }
 
-        public override double TurningPointIntensityIntensity(int index)
+        public override double TurningPointIntensity(int index)
         {
             return FilteredIntensities(index);
         }

@@ -8,7 +8,7 @@ namespace WatersRawFolderReaderService
         /// Filtered value used for turning-point search, alongside the raw Intensity at the same
         /// index.
         /// </summary>
-        double TurningPointIntensityIntensity(int index);
+        double TurningPointIntensity(int index);
         double Intensity(int index);
         double Mass(int index);
         /// <summary>

@@ -25,12 +25,12 @@ namespace WatersRawFolderReaderService
             {
                 // The first point only seeds the state, so it is never checked for order or finite
                 // values.
-                ILookForTurningPoint lookForTurningPoint = new LookForStartOfPeak(trace.Mass(0), trace.Intensity(0),trace.TurningPointIntensityIntensity(0), scan);
+                ILookForTurningPoint lookForTurningPoint = new LookForStartOfPeak(trace.Mass(0), trace.Intensity(0),trace.TurningPointIntensity(0), scan);
                 for (int pointNumber = 1; pointNumber < trace.Count; pointNumber++)
                 {
                     var mz = trace.Mass(pointNumber);
                     var intensity = trace.Intensity(pointNumber);
-                    var turningPointIntensity = trace.TurningPointIntensityIntensity(pointNumber);
+                    var turningPointIntensity = trace.TurningPointIntensity(pointNumber);
                     if (mz < lastMz)
                     {
                         var message = string.Format(CultureInfo.CurrentCulture, "The file contains invalid mass values for the scan at {0:f3} minutes.", trace.RetentionTime.TotalMinutes);

@@ -41,8 +41,8 @@ namespace WatersRawFolderReaderService
                 return knots[knots.Count-1].Correction;
             var previousControlPoint = knots[index-1];
             var nextControlPoint = knots[index];
-            var bounds = new LinearInterpolator(previousControlPoint.Time.TotalMinutes, previousControlPoint.Correction, nextControlPoint.Time.TotalMinutes, nextControlPoint.Correction);
-            var result = bounds.Intensity(retentionTime.TotalMinutes);
+            var interpolator = new LinearInterpolator(previousControlPoint.Time.TotalMinutes, previousControlPoint.Correction, nextControlPoint.Time.TotalMinutes, nextControlPoint.Correction);
+            var result = interpolator.Intensity(retentionTime.TotalMinutes);
             return result;
         }
 
@@ -75,14 +75,14 @@ namespace WatersRawFolderReaderService
         private static LcmsSample FindPeakMz(double lockMassCorrectionMz, IEnumerable<LcmsSample> samples)
         {
             var maxInterestingPoint = new LcmsSample(double.MinValue, double.MinValue);
-            var isInterestingPoint = samples.Where(s => Math.Abs(s.MZ - lockMassCorrectionMz) < 0.3);
-            foreach (var sample in isInterestingPoint)
+            var interestingPoints = samples.Where(s => Math.Abs(s.MZ - lockMassCorrectionMz) < 0.3);
+            foreach (var sample in interestingPoints)
             {
                 if (sample.Intensity > maxInterestingPoint.Intensity)
                     maxInterestingPoint = sample;
             }
             var closest = new LcmsSample(double.MinValue, double.MinValue);
-            foreach (var sample in isInterestingPoint)
+            foreach (var sample in interestingPoints)
             {
                 if (sample.Intensity > maxInterestingPoint.Intensity*0.1 && Math.Abs(sample.MZ - lockMassCorrectionMz) < Math.Abs(closest.MZ - lockMassCorrectionMz))
                     closest = sample;

@@ -52,7 +52,7 @@ namespace WatersRawFolderReaderService
             // args[2]–args[5]. Shorter argument lists print nothing.
             if (args[1] == "preview" && args.Length > 2)
             {
-                var fpi = WatersScanDataReader.Peak(new DirectoryInfo(args[2]));
+                var fpi = WatersScanDataReader.Peek(new DirectoryInfo(args[2]));
                 Console.WriteLine("Has lock mass: {0}", fpi.HasALockMassFunction);
                 Console.WriteLine("Lteff: set {0}, value {1}", fpi.DeadTimeParameters.Lteff.IsSet,
                     fpi.DeadTimeParameters.Lteff.Value);

@@ -119,13 +119,13 @@ namespace WatersRawFolderReaderService
 
         private double[] FilterCoefficients(int level)
         {
-            var filtedCeoffecients = atrousWavelet.Wavelet(level).ToArray();
+            var filteredCoefficients = atrousWavelet.Wavelet(level).ToArray();
             var threshold = atrousWavelet.WaveletNoiseMean +
                             sigma * atrousWavelet.GetWaveletNoiseEstimate(level);
-            for (int i = 0; i < filtedCeoffecients.Length; i++)
-                if (filtedCeoffecients[i] < threshold)
-                    filtedCeoffecients[i] = 0;
-            return filtedCeoffecients;
+            for (int i = 0; i < filteredCoefficients.Length; i++)
+                if (filteredCoefficients[i] < threshold)
+                    filteredCoefficients[i] = 0;
+            return filteredCoefficients;
         }
 
         private void AutomaticNoiseEstimate(double[] inputData)

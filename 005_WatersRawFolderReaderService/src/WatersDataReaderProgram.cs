@@ -45,12 +45,12 @@ namespace WatersRawFolderReaderService
         {
             if (args[1] == "preview" && args.Length > 2)
             {
-                WatersFolderPreviewInformation matrixInformation = WatersScanDataReader.Peak(new DirectoryInfo(args[2]), create);
-                Console.WriteLine("Has lock mass: {0}", matrixInformation.HasALockMassFunction);
-                Console.WriteLine("Lteff: set {0}, value {1}", matrixInformation.DeadTimeParameters.Lteff.IsSet, matrixInformation.DeadTimeParameters.Lteff.Value);
-                Console.WriteLine("Veff: set {0}, value {1}", matrixInformation.DeadTimeParameters.Veff.IsSet, matrixInformation.DeadTimeParameters.Veff.Value);
-                Console.WriteLine("Resolution: set {0}, value {1}", matrixInformation.DeadTimeParameters.Resolution.IsSet, matrixInformation.DeadTimeParameters.Resolution.Value);
-                Console.WriteLine("Is ADC {0}", matrixInformation.DeadTimeParameters.IsAdc);
+                WatersFolderPreviewInformation previewInformation = WatersScanDataReader.Peek(new DirectoryInfo(args[2]), create);
+                Console.WriteLine("Has lock mass: {0}", previewInformation.HasALockMassFunction);
+                Console.WriteLine("Lteff: set {0}, value {1}", previewInformation.DeadTimeParameters.Lteff.IsSet, previewInformation.DeadTimeParameters.Lteff.Value);
+                Console.WriteLine("Veff: set {0}, value {1}", previewInformation.DeadTimeParameters.Veff.IsSet, previewInformation.DeadTimeParameters.Veff.Value);
+                Console.WriteLine("Resolution: set {0}, value {1}", previewInformation.DeadTimeParameters.Resolution.IsSet, previewInformation.DeadTimeParameters.Resolution.Value);
+                Console.WriteLine("Is ADC {0}", previewInformation.DeadTimeParameters.IsAdc);
             }
             if (args[1] == "reader" && args.Length > 5)
             {

@@ -45,8 +45,8 @@ namespace WatersRawFolderReaderService
         {
             // Reads instrument settings and checks for a calibration function without opening a
             // scan stream.
-            var matrixInformation = WatersScanDataReader.Peak(new DirectoryInfo(fileName), create);
-            var dictionary = matrixInformation.ToDictionary();
+            var previewInformation = WatersScanDataReader.Peek(new DirectoryInfo(fileName), create);
+            var dictionary = previewInformation.ToDictionary();
             return new RemoteSideFilePreview
             {
                 ParameterNames = dictionary.Keys.ToArray(), 

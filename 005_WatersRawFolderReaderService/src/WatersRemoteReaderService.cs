@@ -32,7 +32,7 @@ namespace WatersRawFolderReaderService
                 AddConversionError(reader.DiagnoseNoMsScansReason);
             }
             AddConversionInformation(reader.LockMassDescription);
-            AddConversionInformation(reader.DeadTimeDiscription);
+            AddConversionInformation(reader.DeadTimeDescription);
         }
 
 

@@ -26,7 +26,7 @@ namespace WatersRawFolderReaderService
         /// A lighter open that reads instrument settings and the calibration check only. It takes
         /// no file lock and builds no lock-mass corrector.
         /// </summary>
-        public static WatersFolderPreviewInformation Peak(DirectoryInfo rawFolder, Func<DirectoryInfo, IDataAccessRun> create)
+        public static WatersFolderPreviewInformation Peek(DirectoryInfo rawFolder, Func<DirectoryInfo, IDataAccessRun> create)
         {
             var folderParameters = new DeadTimeCorrectionFolderParameters(new DeadTimeInstrumentInformation(rawFolder, true));
             var scanReader = new WatersScanDataReader(rawFolder, folderParameters, create);
@@ -90,13 +90,13 @@ namespace WatersRawFolderReaderService
             {
                 int functionCount = this.dacServer.NumberOfFunctions;
                 string experimentText = this.dacServer.ExperimentText;
-                var dteCalculator = new DeadTimeScanInformation(experimentText, deadTimeFolderParameters);
+                var instrumentInformation = new DeadTimeScanInformation(experimentText, deadTimeFolderParameters);
                 // Function numbers are 1-based. Functions that fail to start are kept apart for
                 // diagnosis.
                 for (short functionNumber = 1; functionNumber <= functionCount; functionNumber++)
                 {
                     WatersFunction function = InitializeFunction(functionNumber, functionCount,
-                                                                 lockMassCorrectionHolder, dteCalculator, polarityParser);
+                                                                 lockMassCorrectionHolder, instrumentInformation, polarityParser);
                     if (function.StartReading())
                     {
                         functions.Add(function);
@@ -124,7 +124,7 @@ namespace WatersRawFolderReaderService
             get { return lockMassCorrectionHolder.LockMassDescription; }
         }
 
-        public string DeadTimeDiscription
+        public string DeadTimeDescription
         {
             get 
             {
@@ -208,11 +208,11 @@ namespace WatersRawFolderReaderService
         /// Chooses the function whose current scan has the earliest retention time. On ties the
         /// first in list order wins. An empty list gives null.
         /// </summary>
-        private static WatersFunction FindNext(IEnumerable<WatersFunction> workingFunction)
+        private static WatersFunction FindNext(IEnumerable<WatersFunction> workingFunctions)
         {
             var retentionTime = TimeSpan.MaxValue;
             WatersFunction result = null;
-            foreach (var function in workingFunction)
+            foreach (var function in workingFunctions)
             {
                 if (function.CurrentRetentionTime < retentionTime)
                 {

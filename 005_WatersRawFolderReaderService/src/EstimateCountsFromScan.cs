@@ -22,7 +22,7 @@ namespace WatersRawFolderReaderService
 
         public float EstimateCounts(float mz, float lowArea, float highArea, float intensity)
         {
-            if (scan.IndicatedDataType != ScanDataType.Centroid)
+            if (scan.IndicatedDataType != ScanDataType.Centroided)
             {
                 return TotalCountsOverRangeFromArea(mz, lowArea, highArea, intensity);
             }
@@ -34,7 +34,7 @@ namespace WatersRawFolderReaderService
 
         public float EstimateCounts(double mz, double intensity, float fullWidthAtHalfMaximumResolution)
         {
-            if (scan.IndicatedDataType != ScanDataType.Centroid)
+            if (scan.IndicatedDataType != ScanDataType.Centroided)
             {
                 return TotalCountsOverRangeFromResolution(mz, fullWidthAtHalfMaximumResolution);
             }

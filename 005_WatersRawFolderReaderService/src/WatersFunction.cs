@@ -47,7 +47,7 @@ namespace WatersRawFolderReaderService
         {
             get
             {
-                return currentSpectrum.IsCentroided != 0 ? ScanDataType.PeakModel : ScanDataType.Profile;
+                return currentSpectrum.IsCentroided != 0 ? ScanDataType.Centroided : ScanDataType.Profile;
             }
         }
 

@@ -30,7 +30,7 @@ namespace WatersRawFolderReader.Tests
 
         private static IndexedScan Scan(ScanDataType type, float[] masses, float[] intensities)
         {
-            return new IndexedScan(type, new MassValues(masses), new IntensityValues(TimeSpan.FromMinutes(1), intensities), 1, IonizationPolarity.None);
+            return new IndexedScan(type, new MassValues(masses), new IntensityValues(TimeSpan.FromMinutes(1), intensities), 1, IonizationPolarity.UnknownIonizationPolarity);
         }
 
         [Fact]

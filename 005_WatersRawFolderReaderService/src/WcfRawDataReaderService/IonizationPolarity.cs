@@ -3,8 +3,7 @@ using System.Runtime.Serialization;
 namespace WcfRawDataReaderService
 {
     /// <summary>
-    /// On the wire it matches the client's IonizationPolarityProxy; None is another name of the
-    /// unknown polarity.
+    /// On the wire it matches the client's IonizationPolarityProxy.
     /// </summary>
     [DataContract(Name = "IonizationPolarity", Namespace = "http://Nonlinear.WcfRawDataReaderService")]
     public enum IonizationPolarity
@@ -14,7 +13,6 @@ namespace WcfRawDataReaderService
         [EnumMember(Value = "Positive")]
         PositiveIonizationPolarity,
         [EnumMember(Value = "Negative")]
-        NegativeIonizationPolarity,
-        None = UnknownIonizationPolarity
+        NegativeIonizationPolarity
     }
 }

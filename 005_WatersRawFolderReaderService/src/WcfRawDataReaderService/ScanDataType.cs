@@ -3,8 +3,7 @@ using System.Runtime.Serialization;
 namespace WcfRawDataReaderService
 {
     /// <summary>
-    /// How a scan's points were recorded. On the wire it matches the client's ScanDataTypeProxy;
-    /// PeakModel and Centroid are other names of Centroided.
+    /// How a scan's points were recorded. On the wire it matches the client's ScanDataTypeProxy.
     /// </summary>
     [DataContract(Name = "ScanDataType", Namespace = "http://Nonlinear.WcfRawDataReaderService")]
     public enum ScanDataType
@@ -14,8 +13,6 @@ namespace WcfRawDataReaderService
         [EnumMember(Value = "Profiled")]
         Profile,
         [EnumMember]
-        Centroided,
-        PeakModel = Centroided,
-        Centroid = Centroided
+        Centroided
     }
 }

@@ -74,8 +74,7 @@ namespace WatersRawFolderReaderCommon
             bool parameterIsSet = reader.ReadBoolean();
             if (parameterIsSet)
             {
-                var value = reader.ReadDouble();
-                parameter.Value = value;
+                parameter.Value = reader.ReadDouble();
             }
         }
     }

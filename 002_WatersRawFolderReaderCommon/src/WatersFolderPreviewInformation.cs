@@ -61,12 +61,12 @@ namespace WatersRawFolderReaderCommon
 
         private static void SetIfPresent(DeadTimeCorrectionParameter<double> parameter, string name, IDictionary<string, object> data)
         {
-            object temp;
-            if (data.TryGetValue(name, out temp))
+            object value;
+            if (data.TryGetValue(name, out value))
             {
                 // The value must be a boxed double; a boxed int or float throws
                 // InvalidCastException on unboxing.
-                parameter.Value = (double)temp;
+                parameter.Value = (double)value;
             }
         }
 

@@ -31,10 +31,9 @@ namespace WatersRawFolderReaderService
             double backgroundLevel = double.MaxValue;
             foreach (var intensity in unfilteredTrace.Intensities)
             {
-                float intensityAsFloat = (float)intensity;
-                if (intensityAsFloat < backgroundLevel && intensityAsFloat >= 0.0f)
+                if (intensity < backgroundLevel && intensity >= 0.0f)
                 {
-                    backgroundLevel = intensityAsFloat;
+                    backgroundLevel = intensity;
                 }
             }
             var intensityValues = new float[unfilteredTrace.Intensities.Count];

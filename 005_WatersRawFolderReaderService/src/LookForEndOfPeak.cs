@@ -27,7 +27,7 @@ namespace WatersRawFolderReaderService
                 var lastSample = builder.LastSample;
                 // The closing sample is shared and becomes the start of the next peak. The current
                 // point is handed straight on so it is not lost.
-                return new LookForStartOfPeak(lastSample.MZ, builder.LastSample.Intensity, currentFilteredIntensity, peaks).LookAtPoint(mz, intensity, filteredIntensity, maskIntensity);
+                return new LookForStartOfPeak(lastSample.MZ, lastSample.Intensity, currentFilteredIntensity, peaks).LookAtPoint(mz, intensity, filteredIntensity, maskIntensity);
             }
             else
             {

@@ -119,8 +119,8 @@ namespace WatersRawFolderReaderService
             {
                 if (maskWavelets[i] == 0)
                 {
-                    sum += (double)(sourceSignal[i] - meanSignal[i]);
-                    sum2 += (double)((sourceSignal[i] - meanSignal[i]) * (sourceSignal[i] - meanSignal[i]));
+                    sum += sourceSignal[i] - meanSignal[i];
+                    sum2 += (sourceSignal[i] - meanSignal[i]) * (sourceSignal[i] - meanSignal[i]);
                     number++;
                 }
             }

@@ -109,8 +109,7 @@ namespace WatersRawFolderReaderService
         /// </summary>
         public int FindIndexByMz(double searchMZ)
         {
-            var index = models.FindIndex(peakModel => peakModel.CoversMass(searchMZ));
-            return index;
+            return models.FindIndex(peakModel => peakModel.CoversMass(searchMZ));
         }
 
         /// <summary>

@@ -57,8 +57,7 @@ namespace WatersRawFolderReaderService
                 var peakMaybe = this[i].HighestPeak(mzStart, mzEnd);
                 if (peakMaybe != null)
                 {
-                    var peak = (PeakModel) peakMaybe;
-                    if (peak.Intensity > maxIntensity)
+                    if (peakMaybe.Value.Intensity > maxIntensity)
                         maxIntensity = peakMaybe.Value.Intensity;
                 }
             }

@@ -42,8 +42,7 @@ namespace WatersRawFolderReaderService
             var previousControlPoint = knots[index-1];
             var nextControlPoint = knots[index];
             var interpolator = new LinearInterpolator(previousControlPoint.Time.TotalMinutes, previousControlPoint.Correction, nextControlPoint.Time.TotalMinutes, nextControlPoint.Correction);
-            var result = interpolator.Intensity(retentionTime.TotalMinutes);
-            return result;
+            return interpolator.Intensity(retentionTime.TotalMinutes);
         }
 
         public string LockMassDescription

@@ -167,7 +167,7 @@ namespace WatersRawFolderReaderService
                 total++;
             }
             var avgDiff = sum/total;
-            var sdDiff = (double) Math.Sqrt((total*sumSqr - sum*sum)/(total*(total - 1.0)));
+            var sdDiff = Math.Sqrt((total*sumSqr - sum*sum)/(total*(total - 1.0)));
             var minDiff = avgDiff - (3 * sdDiff);
             var maxDiff = avgDiff + (3 * sdDiff);
             sum = 0;
@@ -183,7 +183,7 @@ namespace WatersRawFolderReaderService
                     total++;
                 }
             }
-            sdDiff = (double) Math.Sqrt((total * sumSqr - sum * sum) / (total * (total - 1)));
+            sdDiff = Math.Sqrt((total * sumSqr - sum * sum) / (total * (total - 1)));
             return sdDiff;
         }
 

@@ -78,8 +78,7 @@ namespace WatersRawFolderReaderService
             var spectrum = functionInfo.Spectrum(currentScan);
             var masses = CurrentMasses(spectrum);
             var intensities = CurrentIntensities(spectrum);
-            var scan = new IndexedScan(CurrentSpectrumScanDataType, masses, intensities, scanNumber, Polarity);
-            return scan;
+            return new IndexedScan(CurrentSpectrumScanDataType, masses, intensities, scanNumber, Polarity);
         }
 
         /// <summary>

@@ -31,10 +31,9 @@ namespace WatersRawFolderReaderService
             var folderParameters = new DeadTimeCorrectionFolderParameters(new DeadTimeInstrumentInformation(rawFolder, true));
             var scanReader = new WatersScanDataReader(rawFolder, folderParameters, create);
 
-            var information = new WatersFolderPreviewInformation(
+            return new WatersFolderPreviewInformation(
                 folderParameters, 
                 scanReader.FindCalibrationFunction() != null);
-            return information;
         }
 
         public string DiagnoseNoMsScansReason

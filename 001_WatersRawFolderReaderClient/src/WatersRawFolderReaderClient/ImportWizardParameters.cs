@@ -138,7 +138,7 @@ namespace WatersRawFolderReaderClient
             // selection.
             AvailableProcessingOptions = new AvailableProcessingOptions();
             // Subscribed only for the duration of the call and detached afterwards.
-            AvailableProcessingOptions.ExaminedFolder += (OnExaminedFolder);
+            AvailableProcessingOptions.ExaminedFolder += OnExaminedFolder;
 
             AvailableProcessingOptions.ExamineFolders(SelectedFolders);
 

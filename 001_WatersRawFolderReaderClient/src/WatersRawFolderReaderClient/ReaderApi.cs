@@ -31,26 +31,22 @@ namespace WatersRawFolderReaderClient
 
         public IDictionary<string, object> ReadNextScan(IDisposable reader)
         {
-            var rdr = (ApplicationSideReader) reader;
-            return rdr.TryReadNext();
+            return ((ApplicationSideReader)reader).TryReadNext();
         }
 
         public IDictionary<string, object> PostProcessMSMethods(IDisposable reader, IDictionary<string, object> data)
         {
-            var rdr = (ApplicationSideReader)reader;
-            return rdr.PostProcessMS(data);
+            return ((ApplicationSideReader)reader).PostProcessMS(data);
         }
 
         public IDictionary<string, object> PostProcessMsmsMethods(IDisposable reader, IDictionary<string, object> data)
         {
-            var rdr = (ApplicationSideReader)reader;
-            return rdr.PostProcessMsms(data);
+            return ((ApplicationSideReader)reader).PostProcessMsms(data);
         }
 
         public XElement GetConversionDetails(IDisposable reader)
         {
-            var rdr = (ApplicationSideReader)reader;
-            return rdr.GetConversionDetails();
+            return ((ApplicationSideReader)reader).GetConversionDetails();
         }
     }
 

@@ -48,8 +48,7 @@ namespace WatersRawFolderReaderClient
             var lockMassParams = parameters.LockMassCorrection;
             var deadTimeParams = parameters.DeadTimeCorrection;
             var importIdentityTag = ImportProcessingTag(lockMassParams, deadTimeParams);
-            var file = ImportExportHelper.ImportedFile(folder.FullName, importIdentityTag, parameters.Serialize());
-            return file;
+            return ImportExportHelper.ImportedFile(folder.FullName, importIdentityTag, parameters.Serialize());
         }
 
         /// <summary>
@@ -94,8 +93,7 @@ namespace WatersRawFolderReaderClient
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
             string directoryName = Path.GetDirectoryName(assembly.Location);
-            var file = new FileInfo(Path.Combine(directoryName, serviceExecutable));
-            return file;
+            return new FileInfo(Path.Combine(directoryName, serviceExecutable));
         }
 
         public static string ServiceExecutable

@@ -77,12 +77,12 @@ namespace WatersRawFolderReaderService
                 oldIntensities[i] = oldIntensity;
                 totalIntensities[i] = oldIntensity;
             }
-            // Here oldIntensities is the array that gets corrected, and totalIntensities keeps the
-            // estimate, so the ratio is corrected/estimated.
-            correction.CorrectPeaks(asFloats, oldIntensities, ref masksNotImplemented);
+            // CorrectPeaks overwrites totalIntensities, so oldIntensities keeps the estimate for the
+            // ratio.
+            correction.CorrectPeaks(asFloats, totalIntensities, ref masksNotImplemented);
             for (int i = 0; i < intensities.Length; i++)
             {
-                var ratio = totalIntensities[i] > 0 ? oldIntensities[i] / totalIntensities[i] : 1f;
+                var ratio = oldIntensities[i] > 0 ? totalIntensities[i] / oldIntensities[i] : 1f;
                 intensities[i] *= ratio;
             }
 
